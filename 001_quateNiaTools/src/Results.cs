@@ -7,7 +7,6 @@ using System.Threading;
 using System.IO;
 using System.Data.Odbc;
 using System.Data.OleDb;
-using IPlanetADODataLink;
 
 namespace quateNia.Tools
 {
