@@ -127,7 +127,7 @@ namespace quateNia.Tools
                     // serial, then "a.jpg". DeleteThread builds the same path, so both must change
                     // together.
                     string photoFullName = string.Format("{0}\\{1}{2}", photoDirectory, Utils.SerialNumberToPhotoFileName(psys_serial), "a.jpg");
-                    photo.Load(photoFullName);
+                    photo.Load(Path.GetFullPath(photoFullName));
                 }
                 catch (Exception)
                 {
@@ -377,6 +377,12 @@ namespace quateNia.Tools
                 }
                 else
                 {
+                    // Mono's grid removes the rows without raising UserDeletingRow, so they are
+                    // marked here; the handler skips a serial already marked.
+                    foreach (DataGridViewRow row in dataGridView.SelectedRows)
+                    {
+                        dataGridView_UserDeletingRow(dataGridView, new DataGridViewRowCancelEventArgs(row));
+                    }
                     ViewSelectedPhoto();
                 }
             }
@@ -395,7 +401,10 @@ namespace quateNia.Tools
                 string value = selectedRow.Cells["PSYS_SERIAL"].Value.ToString();
                 int psys_serial = (int)selectedRow.Cells["PSYS_SERIAL"].Value;
 
-                deletedData.Add(psys_serial);
+                if (!deletedData.Contains(psys_serial))
+                {
+                    deletedData.Add(psys_serial);
+                }
                 photo.Image = photo.InitialImage;
             }
             catch (Exception)

@@ -477,7 +477,7 @@ namespace quateNia.Tools
                 {
 
                     // check whether the jpeg holds anything but opaque black pixels
-                    imageTest.Load( file );
+                    imageTest.Load( Path.GetFullPath( file ) );
 
                     // Copied into a Bitmap because GetPixel is available on Bitmap, not on the
                     // PictureBox's Image.

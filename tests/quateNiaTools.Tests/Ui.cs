@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.Odbc;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -41,6 +45,39 @@ static class Ui
         setup.WaitForExit();
         Assert.Equal(0, setup.ExitCode);
         Environment.CurrentDirectory = Sample;
+    }
+
+    /// <summary>Runs SQL on an ODBC data source of the sample and returns what it selects.</summary>
+    public static DataTable Sql(string dsn, string sql)
+    {
+        DataTable table = new DataTable();
+        using (OdbcDataAdapter adapter = new OdbcDataAdapter(sql, "DSN=" + dsn))
+        {
+            adapter.Fill(table);
+        }
+        return table;
+    }
+
+    /// <summary>The file of a serial's image, as Utils.SerialNumberToPhotoFileName lays it out.</summary>
+    public static string SerialFile(string dir, int serial, string ext)
+    {
+        string name = (string)typeof(quateNia.Tools.Update).Assembly.GetType("quateNia.Tools.Utils")
+            .GetMethod("SerialNumberToPhotoFileName").Invoke(null, new object[] { serial });
+        return Path.Combine(dir, name.Replace('\\', '/') + ext);
+    }
+
+    /// <summary>Writes a 4x4 image of one colour.</summary>
+    public static void Image(string file, Color color, ImageFormat format)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(file));
+        using (Bitmap bitmap = new Bitmap(4, 4))
+        {
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(color);
+            }
+            bitmap.Save(file, format);
+        }
     }
 
     public static T Get<T>(object target, string name)
@@ -98,7 +135,9 @@ static class Ui
                 }
                 else if (dialog != null)
                 {
-                    dialog(form);
+                    // Posted, so that a message box the handler opens is answered by a later tick.
+                    Form shown = form;
+                    form.BeginInvoke((MethodInvoker)delegate { dialog(shown); });
                 }
             }
         };
