@@ -2503,7 +2503,7 @@ namespace quateNia.Tools
 								{
                                     try
                                     {
-                                        ImportImage(newSerial, photoDir, threadProcessSettings.photoImportDirectory[0], importValue, "b.jpg");
+                                        ImportImage(newSerial, photoDir, threadProcessSettings.photoImportDirectory[1], importValue, "b.jpg");
                                         UpdateAuditFile(!insert, true, newSerial, "Copied photo sucessfully");
                                     }
                                     catch (System.Exception e)

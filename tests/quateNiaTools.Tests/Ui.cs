@@ -158,7 +158,7 @@ static class Ui
         Stopwatch watch = Stopwatch.StartNew();
         while (!done())
         {
-            Assert.True(watch.ElapsedMilliseconds < 30000, "timed out");
+            Assert.True(watch.ElapsedMilliseconds < 30000, "timed out after: " + string.Join(" | ", Messages));
             Application.DoEvents();
             Thread.Sleep(10);
         }
