@@ -2,15 +2,18 @@
 // implemented"): only the System.Data.OleDb members the forms call, compiled into the program so
 // they take the place of Mono's. By provider:
 // - Jet with a database file: the file is a SQLite database standing in for the Access file, opened
-//   through the SQLite3 ODBC driver; a database password is ignored.
+//   through the SQLite3 ODBC driver; a database password is ignored; BLOB columns come back as byte[].
 // - Jet with Excel 8.0: the real .xls, read with ExcelDataReader. Sheets are named <sheet>$; HDR=Yes
 //   takes the column names from the first row, HDR=No names them F1, F2, ...; values are text
 //   (IMEX=1).
 // - SQLOLEDB: ODBC data source <Initial Catalog>, as the SQL Server stand-in.
 // Schema rows carry TABLE_NAME at index 2 and COLUMN_NAME at index 3, as OLE DB's do.
+using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.Odbc;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using ExcelDataReader;
 
 namespace System.Data.OleDb
@@ -241,10 +244,52 @@ namespace System.Data.OleDb
                 dataSet.Tables.Add(sheet);
                 return sheet.Rows.Count;
             }
+            int rows;
             using (OdbcDataAdapter adapter = new OdbcDataAdapter(SelectCommand.CommandText, connection.Odbc))
             {
-                return adapter.Fill(dataSet);
+                rows = adapter.Fill(dataSet);
             }
+            foreach (DataTable table in dataSet.Tables)
+            {
+                Blobs(table);
+            }
+            return rows;
+        }
+
+        /// <summary>
+        /// The SQLite ODBC driver hands BLOB values over as text X'&lt;hex&gt;', where Jet gives an
+        /// OLE Object column as byte[]: a text column whose values all have that form becomes one.
+        /// </summary>
+        private static void Blobs(DataTable table)
+        {
+            foreach (DataColumn column in new List<DataColumn>(table.Columns.Cast<DataColumn>()))
+            {
+                List<string> values = table.Rows.Cast<DataRow>().Where(r => !r.IsNull(column)).Select(r => r[column].ToString()).ToList();
+                if (column.DataType != typeof(string) || values.Count == 0 || !values.All(v => Regex.IsMatch(v, "^X'([0-9A-Fa-f]{2})*'$")))
+                {
+                    continue;
+                }
+                DataColumn bytes = table.Columns.Add(column.ColumnName + "$blob", typeof(byte[]));
+                foreach (DataRow row in table.Rows)
+                {
+                    if (!row.IsNull(column))
+                    {
+                        string hex = row[column].ToString();
+                        byte[] data = new byte[(hex.Length - 3) / 2];
+                        for (int i = 0; i < data.Length; i++)
+                        {
+                            data[i] = Convert.ToByte(hex.Substring(2 + 2 * i, 2), 16);
+                        }
+                        row[bytes] = data;
+                    }
+                }
+                int ordinal = column.Ordinal;
+                string name = column.ColumnName;
+                table.Columns.Remove(column);
+                bytes.ColumnName = name;
+                bytes.SetOrdinal(ordinal);
+            }
+            table.AcceptChanges();
         }
 
         public void Dispose()

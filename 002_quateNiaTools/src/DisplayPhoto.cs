@@ -16,7 +16,7 @@ namespace quateNia.Tools
             InitializeComponent();
             // The path is relative to the current working directory, not to the executable's
             // folder.
-            pictureBox.Load(".\\deleteme.bmp");
+            pictureBox.Load(System.IO.Path.GetFullPath(".\\deleteme.bmp"));
         }
 
         private void CloseBtn_Click(object sender, EventArgs e)

@@ -1586,7 +1586,7 @@ namespace quateNia.Tools
 			try
 			{
 				bmpFile = bmpFile.ToLower();
-				Bitmap bitmap = new Bitmap(bmpFile);
+				Bitmap bitmap = new Bitmap(Path.GetFullPath(bmpFile));
 				Bitmap newBitmap = new Bitmap((Image)bitmap);
 				bitmap.Dispose();
 				FileInfo fi = new FileInfo(jpgFilename);
@@ -1594,7 +1594,7 @@ namespace quateNia.Tools
 				{
 					fi.Delete();
 				}
-				newBitmap.Save(jpgFilename, System.Drawing.Imaging.ImageFormat.Jpeg);
+				newBitmap.Save(Path.GetFullPath(jpgFilename), System.Drawing.Imaging.ImageFormat.Jpeg);
 				newBitmap.Dispose();
 			}
 			catch (System.Exception e)
@@ -2616,9 +2616,9 @@ namespace quateNia.Tools
 				char[] trimZero = new char[] { '0' };
 
 				string provider;
-				OdbcConnection srcConn = null;
-				OdbcDataAdapter srcAdapter  = new OdbcDataAdapter();
-				srcAdapter.SelectCommand = new OdbcCommand();
+				OleDbConnection srcConn = null;
+				OleDbDataAdapter srcAdapter  = new OleDbDataAdapter();
+				srcAdapter.SelectCommand = new OleDbCommand();
 				if (windowsAuthentication.Checked == false)
 				{
 					provider = string.Format("Server={0};Database={1};User ID={2};Password={3};Trusted_Connection=False", 
@@ -2633,11 +2633,16 @@ namespace quateNia.Tools
 				destConn = new SqlConnection(provider);
 				destConn.Open();
 
-				if (windowsAuthentication.Checked == false)
+				if (threadProcessSettings.password != "")
 				{
-					provider = string.Format("DSN={0};", threadProcessSettings.instantIDSQLDSN);
+					provider = string.Format("Provider=Microsoft.Jet.OLEDB.4.0; Data Source={0}; Jet OLEDB:Database Password={1}", 
+						threadProcessSettings.instantIDFile, threadProcessSettings.password);
 				}
-				srcConn = new OdbcConnection(provider);
+				else
+				{					
+					provider = string.Format("Provider=Microsoft.Jet.OLEDB.4.0; Data Source={0};", threadProcessSettings.instantIDFile);
+				}
+				srcConn = new OleDbConnection(provider);
 				srcConn.Open();
 				srcAdapter.SelectCommand.Connection = srcConn;
 				srcAdapter.SelectCommand.CommandType = CommandType.Text;
@@ -2852,7 +2857,7 @@ namespace quateNia.Tools
 				}
 				destConn = new SqlConnection(provider);
 				destConn.Open();
-				this.GetTableFieldTypesNumeric(destConn, threadProcessSettings.sqlDBName, ref dbTypes);
+				this.GetTableFieldTypesNumeric(destConn, threadProcessSettings.sqlTable, ref dbTypes);
 
 				OdbcConnection srcConn = null;
 				OdbcDataAdapter srcAdapter  = new OdbcDataAdapter();

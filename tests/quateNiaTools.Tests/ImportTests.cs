@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using quateNia.Tools;
 using Xunit;
 
-public class ImportTests : IDisposable
+public partial class ImportTests : IDisposable
 {
     private readonly Import form;
     private readonly string audit = Path.Combine(Ui.Sample, "import-audit.txt");
