@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
-using System.Data.Odbc;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -31,17 +29,6 @@ public partial class ImportTests
         Match("Last Name", "LastName");
         Match("Date Of Birth", "DOB");
         Match("Telephone", "TelNo");
-    }
-
-    private static string[] Contents(string sql)
-    {
-        using (OdbcConnection design = new OdbcConnection("Driver=SQLite3;Database=" + Path.Combine(Ui.Sample, "VisitorCard.mdb")))
-        using (OdbcDataAdapter adapter = new OdbcDataAdapter(sql, design))
-        {
-            System.Data.DataTable table = new System.Data.DataTable();
-            adapter.Fill(table);
-            return table.Rows.Cast<System.Data.DataRow>().Select(r => string.Join("|", r.ItemArray)).ToArray();
-        }
     }
 
     [Fact]
@@ -77,10 +64,10 @@ public partial class ImportTests
         Match("First Name", "Forename");
         Match("Last Name", "Surname");
         Ui.Control<ComboBox>(form, "photoFieldBox").SelectedItem = "Blob_1";
-        typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Ui.Control<Control>(form, "fieldMatch"), new object[] { EventArgs.Empty });
+        ClickFieldMatch();
 
         Assert.Equal("Added 2 records to database. Failed 0 record(s)", Import());
-        Assert.Equal(new[] { "1|Dan|Green", "2|Gus|Lake", "5|Fay|Hill" }, Contents("SELECT SMM_SERIAL, USERINFO2, USERINFO3 FROM CONTENTS ORDER BY SMM_SERIAL"));
+        Assert.Equal(new[] { "1|Dan|Green", "2|Gus|Lake", "5|Fay|Hill" }, Rows("SELECT SMM_SERIAL, USERINFO2, USERINFO3 FROM CONTENTS ORDER BY SMM_SERIAL", "VisitorCard.mdb"));
         Assert.True(File.Exists(Ui.SerialFile(Path.Combine(Ui.Sample, "photos", "visitor"), 5, "a.jpg")));
     }
 

@@ -96,6 +96,12 @@ public partial class ImportTests : IDisposable
         }
     }
 
+    /// <summary>A click on the field-match grid, which enables Import for a card design output.</summary>
+    private void ClickFieldMatch()
+    {
+        typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Ui.Control<Control>(form, "fieldMatch"), new object[] { EventArgs.Empty });
+    }
+
     /// <summary>Clicks Import and waits for the closing message.</summary>
     private string Import()
     {
@@ -103,9 +109,9 @@ public partial class ImportTests : IDisposable
         return Ui.Messages.Last();
     }
 
-    private static string[] Rows(string sql)
+    private static string[] Rows(string sql, string source = "quateNia")
     {
-        return Ui.Sql("quateNia", sql).Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)).ToArray();
+        return Ui.Sql(source, sql).Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)).ToArray();
     }
 
     [Fact]
@@ -207,16 +213,10 @@ public partial class ImportTests : IDisposable
         Match("First", "Forename");
         Match("Last", "Surname");
         ChoosePhotos("Photo", images, "Photo2", images, "Sig", images);
-        typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Ui.Control<Control>(form, "fieldMatch"), new object[] { EventArgs.Empty });
+        ClickFieldMatch();
 
         Assert.Equal("Added 1 records to database. Failed 0 record(s)", Import());
-        using (System.Data.Odbc.OdbcConnection design = new System.Data.Odbc.OdbcConnection("Driver=SQLite3;Database=" + Path.Combine(Ui.Sample, "VisitorCard.mdb")))
-        {
-            design.Open();
-            System.Data.Odbc.OdbcDataReader reader = new System.Data.Odbc.OdbcCommand("SELECT SMM_SERIAL, USERINFO2, USERINFO3 FROM CONTENTS WHERE SMM_SERIAL = 3", design).ExecuteReader();
-            Assert.True(reader.Read());
-            Assert.Equal("Kim Reed", reader[1] + " " + reader[2]);
-        }
+        Assert.Equal(new[] { "3|Kim|Reed" }, Rows("SELECT SMM_SERIAL, USERINFO2, USERINFO3 FROM CONTENTS WHERE SMM_SERIAL > 2", "VisitorCard.mdb"));
         string photos = Path.Combine(Ui.Sample, "photos", "visitor");
         Assert.True(File.Exists(Ui.SerialFile(photos, 3, "a.jpg")));
         Assert.True(File.Exists(Ui.SerialFile(photos, 3, "b.jpg")));

@@ -47,11 +47,12 @@ static class Ui
         Environment.CurrentDirectory = Sample;
     }
 
-    /// <summary>Runs SQL on an ODBC data source of the sample and returns what it selects.</summary>
-    public static DataTable Sql(string dsn, string sql)
+    /// <summary>Runs SQL on an ODBC data source of the sample, or on one of its .mdb files, and returns what it selects.</summary>
+    public static DataTable Sql(string source, string sql)
     {
         DataTable table = new DataTable();
-        using (OdbcDataAdapter adapter = new OdbcDataAdapter(sql, "DSN=" + dsn))
+        string connection = source.EndsWith(".mdb") ? "Driver=SQLite3;Database=" + Path.Combine(Sample, source) : "DSN=" + source;
+        using (OdbcDataAdapter adapter = new OdbcDataAdapter(sql, connection))
         {
             adapter.Fill(table);
         }

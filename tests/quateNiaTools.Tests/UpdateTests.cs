@@ -128,8 +128,7 @@ public class UpdateTests : IDisposable
             PictureBox box = Ui.Control<PictureBox>(dialog, "photo");
             shown = box.Image != box.InitialImage && box.Image.Width == 4;
             // Row 0 (serial 2) is selected: the Delete key, answered Yes, marks it.
-            DataGridView grid = Ui.Control<DataGridView>(dialog, "dataGridView");
-            typeof(DataGridView).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Delete) });
+            PressDelete(dialog);
             Ui.Control<Button>(dialog, "CloseBtn").PerformClick();
         });
 
@@ -139,13 +138,14 @@ public class UpdateTests : IDisposable
         Assert.Equal(3, RecordsRows());
     }
 
-    private int RecordsRows()
+    private static void PressDelete(Form results)
     {
-        using (System.Data.Odbc.OdbcConnection design = new System.Data.Odbc.OdbcConnection("Driver=SQLite3;Database=" + Path.Combine(Ui.Sample, "StaffCard.mdb")))
-        {
-            design.Open();
-            return Convert.ToInt32(new System.Data.Odbc.OdbcCommand("SELECT COUNT(*) FROM RECORDS_Staff_Card", design).ExecuteScalar());
-        }
+        typeof(DataGridView).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Ui.Control<DataGridView>(results, "dataGridView"), new object[] { new KeyEventArgs(Keys.Delete) });
+    }
+
+    private static int RecordsRows()
+    {
+        return Ui.Sql("StaffCard.mdb", "SELECT PSYS_SERIAL FROM RECORDS_Staff_Card").Rows.Count;
     }
 
     [Fact]
@@ -156,8 +156,7 @@ public class UpdateTests : IDisposable
         Ui.Run(() => Ui.Control<Button>(form, "EmptyFieldSearch").PerformClick(), () => results != null && !results.Visible, "Yes", dialog =>
         {
             results = dialog;
-            DataGridView grid = Ui.Control<DataGridView>(dialog, "dataGridView");
-            typeof(DataGridView).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Delete) });
+            PressDelete(dialog);
             Ui.Control<Button>(dialog, "CancelBtn").PerformClick();
         });
 
