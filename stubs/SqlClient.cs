@@ -115,7 +115,8 @@ namespace System.Data.SqlClient
 
         public int Fill(DataSet dataSet)
         {
-            using (OdbcDataAdapter adapter = new OdbcDataAdapter(SelectCommand.ToOdbc()))
+            using (OdbcCommand command = SelectCommand.ToOdbc())
+            using (OdbcDataAdapter adapter = new OdbcDataAdapter(command))
             {
                 return adapter.Fill(dataSet);
             }
@@ -123,7 +124,8 @@ namespace System.Data.SqlClient
 
         public DataTable FillSchema(DataTable dataTable, SchemaType schemaType)
         {
-            using (OdbcDataAdapter adapter = new OdbcDataAdapter(SelectCommand.ToOdbc()))
+            using (OdbcCommand command = SelectCommand.ToOdbc())
+            using (OdbcDataAdapter adapter = new OdbcDataAdapter(command))
             {
                 return adapter.FillSchema(dataTable, schemaType);
             }
