@@ -186,7 +186,8 @@ public class UpdateTests : IDisposable
         Ui.Sql("quateNia", "UPDATE Staff SET LastName = CASE PSYS_SERIAL WHEN 1 THEN '12' WHEN 2 THEN '112' WHEN 3 THEN '12 ' ELSE '120' END");
         ChooseExcel("LastName");
         string audit = Path.Combine(Ui.Sample, "Audit.txt");
-        Ui.Run(() => Ui.Control<Button>(form, "excelUpdateBtn").PerformClick(), () => File.Exists(audit) && File.ReadAllText(audit).Contains("Finished") && form.Enabled);
+        // Waits for the worker itself: reading Audit.txt while it writes would make its next write fail.
+        Ui.Run(() => Ui.Control<Button>(form, "excelUpdateBtn").PerformClick(), () => !Ui.Get<System.Threading.Thread>(form, "processThread").IsAlive && form.Enabled);
 
         Assert.Equal(new[] { "Marketing", "", "Marketing", "Finance" }, Ui.Sql("quateNia", "SELECT Department FROM Staff ORDER BY PSYS_SERIAL").Rows.Cast<DataRow>().Select(r => r[0].ToString()));
         string[] lines = File.ReadAllLines(audit);
