@@ -149,12 +149,7 @@ namespace System.Data.OleDb
         {
             if (Excel != null)
             {
-                string[] names = new string[Excel.Tables.Count];
-                for (int i = 0; i < names.Length; i++)
-                {
-                    names[i] = Excel.Tables[i].TableName;
-                }
-                return names;
+                return Excel.Tables.Cast<DataTable>().Select(t => t.TableName).ToArray();
             }
             return Column(Query("SELECT name FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%' ORDER BY name"), "name");
         }
@@ -163,13 +158,7 @@ namespace System.Data.OleDb
         {
             if (Excel != null)
             {
-                DataTable sheet = Excel.Tables[tableName];
-                string[] names = new string[sheet.Columns.Count];
-                for (int i = 0; i < names.Length; i++)
-                {
-                    names[i] = sheet.Columns[i].ColumnName;
-                }
-                return names;
+                return Excel.Tables[tableName].Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray();
             }
             return Column(Query(string.Format("PRAGMA table_info([{0}])", tableName.Replace("]", "]]"))), "name");
         }
@@ -186,12 +175,7 @@ namespace System.Data.OleDb
 
         private static string[] Column(DataTable table, string column)
         {
-            string[] values = new string[table.Rows.Count];
-            for (int i = 0; i < values.Length; i++)
-            {
-                values[i] = table.Rows[i][column].ToString();
-            }
-            return values;
+            return table.Rows.Cast<DataRow>().Select(r => r[column].ToString()).ToArray();
         }
 
         public void Close()
