@@ -1,7 +1,8 @@
 // Stand-in for the XPTable grid control, which no package registry serves: only the members the
 // Update and Import forms use. Rows are drawn under the column headers; clicking a cell of an
 // editable ComboBoxColumn raises BeginEditing, where the forms fill the editor's Items, then offers
-// those items in a drop-down, and the item picked becomes the cell's Text.
+// those items in a drop-down, and the item picked becomes the cell's Text. A vertical scroll bar
+// shows when the rows don't fit.
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -99,7 +100,7 @@ namespace XPTable.Models
 
         internal void Changed()
         {
-            if (Table != null) Table.Invalidate();
+            if (Table != null) Table.RowsChanged();
         }
     }
 
@@ -153,6 +154,7 @@ namespace XPTable.Models
     {
         private const int RowHeight = 20;
         private TableModel tableModel;
+        private readonly VScrollBar scrollBar = new VScrollBar { Dock = DockStyle.Right, Visible = false };
 
         public event CellEditEventHandler BeginEditing;
 
@@ -160,6 +162,8 @@ namespace XPTable.Models
         {
             BackColor = SystemColors.Window;
             DoubleBuffered = true;
+            scrollBar.ValueChanged += delegate { Invalidate(); };
+            Controls.Add(scrollBar);
         }
 
         public ColumnModel ColumnModel { get; set; }
@@ -175,7 +179,7 @@ namespace XPTable.Models
             {
                 tableModel = value;
                 tableModel.Table = this;
-                Invalidate();
+                RowsChanged();
             }
         }
 
@@ -201,6 +205,23 @@ namespace XPTable.Models
             Invalidate();
         }
 
+        internal void RowsChanged()
+        {
+            int visibleRows = Math.Max(1, Height / RowHeight - 1);
+            scrollBar.Maximum = Math.Max(0, RowCount - 1);
+            scrollBar.LargeChange = visibleRows;
+            bool scroll = RowCount > visibleRows;
+            scrollBar.Visible = scroll;
+            if (!scroll) scrollBar.Value = 0;
+            Invalidate();
+        }
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            RowsChanged();
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
@@ -213,9 +234,9 @@ namespace XPTable.Models
                 e.Graphics.FillRectangle(SystemBrushes.Control, header);
                 e.Graphics.DrawRectangle(SystemPens.ControlDark, header);
                 TextRenderer.DrawText(e.Graphics, column.Text, Font, header, ForeColor, TextFormatFlags.VerticalCenter);
-                for (int r = 0; r < RowCount; r++)
+                for (int r = scrollBar.Value; r < RowCount; r++)
                 {
-                    Rectangle cell = new Rectangle(x, RowHeight * (r + 1), column.Width, RowHeight);
+                    Rectangle cell = new Rectangle(x, RowHeight * (r - scrollBar.Value + 1), column.Width, RowHeight);
                     if (GridLines != GridLines.None) e.Graphics.DrawRectangle(SystemPens.ControlLight, cell);
                     CellCollection cells = tableModel.Rows[r].Cells;
                     if (c < cells.Count) TextRenderer.DrawText(e.Graphics, cells[c].Text, Font, cell, Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.VerticalCenter);
@@ -227,8 +248,9 @@ namespace XPTable.Models
         protected override void OnMouseClick(MouseEventArgs e)
         {
             base.OnMouseClick(e);
-            int row = e.Y / RowHeight - 1;
-            if (ColumnModel == null || row < 0 || row >= RowCount) return;
+            int line = e.Y / RowHeight - 1;
+            int row = line + scrollBar.Value;
+            if (ColumnModel == null || line < 0 || row >= RowCount) return;
             int x = 0;
             for (int c = 0; c < ColumnModel.Columns.Count; c++)
             {
@@ -237,7 +259,7 @@ namespace XPTable.Models
                 {
                     if (column is ComboBoxColumn && column.Editable && c < tableModel.Rows[row].Cells.Count)
                     {
-                        EditCell(tableModel.Rows[row].Cells[c], new Rectangle(x, RowHeight * (row + 1), column.Width, RowHeight), row, c);
+                        EditCell(tableModel.Rows[row].Cells[c], new Rectangle(x, RowHeight * (line + 1), column.Width, RowHeight), row, c);
                     }
                     return;
                 }

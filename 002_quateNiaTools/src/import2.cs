@@ -1585,7 +1585,6 @@ namespace quateNia.Tools
 		{
 			try
 			{
-				bmpFile = bmpFile.ToLower();
 				Bitmap bitmap = new Bitmap(Path.GetFullPath(bmpFile));
 				Bitmap newBitmap = new Bitmap((Image)bitmap);
 				bitmap.Dispose();
@@ -2087,9 +2086,9 @@ namespace quateNia.Tools
 					XPTable.Models.Row r = tableModel.Rows[row];
 					XPTable.Models.CellCollection c = r.Cells;
 					string cardField = c[1].Text;
+					string field = "";
 					if (cardField != "")
 					{
-						string field = "";
 						foreach (IDFields fieldC in cardFieldValues)
 						{
 							if (fieldC.name == cardField)
@@ -2098,8 +2097,8 @@ namespace quateNia.Tools
 								break;
 							}
 						}
-						valueFields.Add(field);
 					}
+					valueFields.Add(field);
 				}
 			}
 			catch
@@ -2241,10 +2240,10 @@ namespace quateNia.Tools
 
 					newSerial++;
 					values = f.ReadLine();
-					if (fields != values.Count)
+					if (values.Count > 0 && fields != values.Count)
 					{
 						//Pad the end words so table input is not messed up
-						for (int i = 0; i <= fields - values.Count; i++)
+						for (int i = values.Count; i < fields; i++)
 						{
 							values.Add("");
 						}
@@ -2291,14 +2290,13 @@ namespace quateNia.Tools
 					fromFile = string.Format("{0}\\{1}", importDirectory, importFields);
 				}
 
-				fromFile = fromFile.ToLower();
-				if (fromFile.EndsWith(".bmp"))
+				if (fromFile.EndsWith(".bmp", StringComparison.OrdinalIgnoreCase))
 				{
 					this.ConvertBitmapToJpeg(fromFile, toFile);
 				}
 				else
 				{
-					if (ext.EndsWith(".jpg") && !fromFile.EndsWith(".jpg"))
+					if (ext.EndsWith(".jpg") && !fromFile.EndsWith(".jpg", StringComparison.OrdinalIgnoreCase))
 					{
 						fromFile = string.Format("{0}.jpg", fromFile);
 					}
@@ -2528,10 +2526,10 @@ namespace quateNia.Tools
 					this.WaitForUpdateEvent();
 
 					values = f.ReadLine();
-					if (fields != values.Count)
+					if (values.Count > 0 && fields != values.Count)
 					{
 						//Pad the end words so table input is not messed up
-						for (int i = 0; i <= fields - values.Count; i++)
+						for (int i = values.Count; i < fields; i++)
 						{
 							values.Add("");
 						}
@@ -2573,7 +2571,7 @@ namespace quateNia.Tools
 			string auditDetails = "";
 			try
 			{
-				string auditFrom = string.Format("InstantID database DSN={0}", threadProcessSettings.instantIDSQLDSN);
+				string auditFrom = string.Format("InstantID database {0}", threadProcessSettings.instantIDFile);
 				auditDetails = string.Format("Database name: {0} - Table: {1}", threadProcessSettings.sqlServerName, threadProcessSettings.sqlDBName);
 				StartAuditFile(auditFrom, auditDetails);
 
@@ -2799,7 +2797,7 @@ namespace quateNia.Tools
 			string auditDetails = "";
 			try
 			{
-				string auditFrom = string.Format("InstantID database {0}", threadProcessSettings.instantIDFile);
+				string auditFrom = string.Format("InstantID database DSN={0}", threadProcessSettings.instantIDSQLDSN);
 				auditDetails = string.Format("Database name: {0} - Table: {1}", threadProcessSettings.sqlServerName, threadProcessSettings.sqlDBName);
 				StartAuditFile(auditFrom, auditDetails);
 
@@ -3003,7 +3001,7 @@ namespace quateNia.Tools
 				catch{}
 			}
 			
-			FinishAuditFile(recordsImported, "InstantID database " + threadProcessSettings.instantIDFile);
+			FinishAuditFile(recordsImported, "InstantID database DSN=" + threadProcessSettings.instantIDSQLDSN);
 
 			MessageBox.Show(string.Format("Added {0} records to database. Failed {1} record(s)", 
 				recordsImported.ToString(), recordsFailed.ToString()));

@@ -51,7 +51,9 @@ public partial class ImportTests
         }
         Assert.True(File.Exists(Ui.SerialFile(output, 5, "sig.jpg")));
         Assert.False(File.Exists(Ui.SerialFile(output, 4, "a.jpg")));
-        Assert.Contains("Failed: Record number '4'. Reason: 'Cannot read photo from database'", File.ReadAllLines(audit));
+        string[] lines = File.ReadAllLines(audit);
+        Assert.Contains("Failed: Record number '4'. Reason: 'Cannot read photo from database'", lines);
+        Assert.StartsWith("Importing records from 'InstantID database " + InstantIDFile + "'", lines[0]);
     }
 
     [Fact]
@@ -86,6 +88,9 @@ public partial class ImportTests
         // Fay's serial is taken: an update, where the rest of the number goes to Notes.
         Assert.Equal(new[] { "4|Fay|1980-01-31|01234 567890 |ext 12", "6|Gus|1975-06-15|07700 900123|" },
             Rows("SELECT PSYS_SERIAL, FirstName, DOB, TelNo, Notes FROM Staff WHERE PSYS_SERIAL > 3 ORDER BY PSYS_SERIAL"));
+        string[] lines = File.ReadAllLines(audit);
+        Assert.StartsWith("Importing records from 'InstantID database DSN=InstantID'", lines[0]);
+        Assert.Contains("Finished importing '2' records from 'InstantID database DSN=InstantID'.", lines);
     }
 
     [Fact]

@@ -187,7 +187,6 @@ public partial class ImportTests : IDisposable
     [Fact]
     public void CsvOverwriteUpdatesTheRecordOfAnExistingKeyAndInsertsTheRest()
     {
-        // Three columns: with one or two, the padding at end of file keeps the import loop going.
         ChooseCsv("First,Last,Dept", "Hal,Smith,", "Jo,O'Neil,");
         ChooseTable();
         Match("First", "FirstName");
@@ -203,11 +202,12 @@ public partial class ImportTests : IDisposable
     [Fact]
     public void CsvToCardDesignInsertsFromTheNextFreeSerialWithPhotosAndSignature()
     {
-        string images = Path.Combine(Ui.Sample, "in");
-        Ui.Image(Path.Combine(images, "kim.jpg"), Color.Red, ImageFormat.Jpeg);
-        Ui.Image(Path.Combine(images, "kim2.jpg"), Color.Blue, ImageFormat.Jpeg);
-        File.WriteAllText(Path.Combine(images, "kim.sig"), "signature");
-        ChooseCsv("First,Last,Photo,Photo2,Sig", "Kim,Reed,kim,kim2,kim.sig");
+        // Capitals in the folder and file names, and an unmatched column before the matched ones.
+        string images = Path.Combine(Ui.Sample, "in", "Pics");
+        Ui.Image(Path.Combine(images, "Kim.jpg"), Color.Red, ImageFormat.Jpeg);
+        Ui.Image(Path.Combine(images, "Kim2.JPG"), Color.Blue, ImageFormat.Jpeg);
+        File.WriteAllText(Path.Combine(images, "Kim.sig"), "signature");
+        ChooseCsv("Ref,First,Last,Photo,Photo2,Sig", "R1,Kim,Reed,Kim,Kim2.JPG,Kim.sig");
         Ui.Control<RadioButton>(form, "cardSelectBtn").Checked = true;
         Ui.Control<ListBox>(form, "cardList").SelectedItem = "Visitor Card";
         Match("First", "Forename");
@@ -221,6 +221,28 @@ public partial class ImportTests : IDisposable
         Assert.True(File.Exists(Ui.SerialFile(photos, 3, "a.jpg")));
         Assert.True(File.Exists(Ui.SerialFile(photos, 3, "b.jpg")));
         Assert.Equal("signature", File.ReadAllText(Ui.SerialFile(photos, 3, ".sig")));
+    }
+
+    [Fact]
+    public void CsvImportsPadAShortLineAndEndAtTheEndOfTheFile()
+    {
+        ChooseCsv("First,Last", "Lee,Park", "Mo,Ray");
+        ChooseTable();
+        Match("First", "FirstName");
+        Match("Last", "LastName");
+        Assert.Equal("Added 2 records to database. Failed 0 record(s)", Import());
+        Assert.Equal(new[] { "Lee|Park", "Mo|Ray" }, Rows("SELECT FirstName, LastName FROM Staff WHERE PSYS_SERIAL IS NULL"));
+
+        Ui.Messages.Clear();
+        ChooseCsv("First,Last,Company,Notes,Ref", "Ned,Cole,Acme,x,1", "Oz,Fox", "Pam,Gray,Initech,y,3");
+        Ui.Control<RadioButton>(form, "cardSelectBtn").Checked = true;
+        Ui.Control<ListBox>(form, "cardList").SelectedItem = "Visitor Card";
+        Match("First", "Forename");
+        Match("Last", "Surname");
+        Match("Company", "Company");
+        ClickFieldMatch();
+        Assert.Equal("Added 3 records to database. Failed 0 record(s)", Import());
+        Assert.Equal(new[] { "3|Ned|Cole|Acme", "4|Oz|Fox|", "5|Pam|Gray|Initech" }, Rows("SELECT SMM_SERIAL, USERINFO2, USERINFO3, USERINFO4 FROM CONTENTS WHERE SMM_SERIAL > 2", "VisitorCard.mdb"));
     }
 
     [Fact]

@@ -132,7 +132,8 @@ static class Ui
                 {
                     Messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
                     Button button = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == answer) ?? form.Controls.OfType<Button>().First();
-                    button.PerformClick();
+                    // Clicked on the thread that shows the box: a worker's box runs its own message loop.
+                    form.BeginInvoke((MethodInvoker)delegate { button.PerformClick(); });
                 }
                 else if (dialog != null)
                 {
