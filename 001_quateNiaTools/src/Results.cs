@@ -374,16 +374,19 @@ namespace quateNia.Tools
                 {
                     e.Handled = true;
                     e.SuppressKeyPress = true;
+                    // Mono's grid deletes on this key whatever Handled says: barred for this key press only.
+                    dataGridView.AllowUserToDeleteRows = false;
+                    BeginInvoke((MethodInvoker)delegate { dataGridView.AllowUserToDeleteRows = true; });
                 }
                 else
                 {
+                    ViewSelectedPhoto();
                     // Mono's grid removes the rows without raising UserDeletingRow, so they are
                     // marked here; the handler skips a serial already marked.
                     foreach (DataGridViewRow row in dataGridView.SelectedRows)
                     {
                         dataGridView_UserDeletingRow(dataGridView, new DataGridViewRowCancelEventArgs(row));
                     }
-                    ViewSelectedPhoto();
                 }
             }
         }

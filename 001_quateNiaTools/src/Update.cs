@@ -459,7 +459,7 @@ namespace quateNia.Tools
             Results results = new Results();
             results.Initialise( data, cardInfo, cardDesigns.Text, odbcName, sqlTableName );
             results.ShowDialog();
-
+            results.Dispose();
         }
 
         /// <summary>
@@ -1618,7 +1618,7 @@ namespace quateNia.Tools
                     string serialnumber = e.Key.ToString();
                     string val = e.Value.ToString();
 
-                    updateText = string.Format( "Updating record '{0}' field '{1}' to '{2}'.", serialnumber, excelThreadParams.cardKeyField, val );
+                    updateText = string.Format( "Updating record '{0}' field '{1}' to '{2}'.", serialnumber, excelThreadParams.cardColumnField, val );
                     if ( this.InvokeRequired )
                     {
                         BeginInvoke( new ProgressUpdateDelegate( ProgressUpdate ), new Object[] { updateText } );

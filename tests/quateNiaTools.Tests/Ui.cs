@@ -25,6 +25,9 @@ static class Ui
     /// <summary>The sample folder: the one holding the odbc.ini that ODBCINI names.</summary>
     public static readonly string Sample = Path.GetDirectoryName(Environment.GetEnvironmentVariable("ODBCINI"));
 
+    /// <summary>The button that Run clicks on the message boxes; a dialog handler may change it.</summary>
+    public static string Answer;
+
     /// <summary>The texts of the message boxes answered so far.</summary>
     public static readonly List<string> Messages = new List<string>();
 
@@ -118,6 +121,7 @@ static class Ui
     /// </summary>
     public static void Run(Action act, Func<bool> done, string answer = "Yes", Action<Form> dialog = null)
     {
+        Answer = answer;
         HashSet<Form> seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
         System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
         timer.Tick += delegate
@@ -131,7 +135,7 @@ static class Ui
                 if (form.GetType().Name == "MessageBoxForm")
                 {
                     Messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
-                    Button button = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == answer) ?? form.Controls.OfType<Button>().First();
+                    Button button = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == Answer) ?? form.Controls.OfType<Button>().First();
                     // Clicked on the thread that shows the box: a worker's box runs its own message loop.
                     form.BeginInvoke((MethodInvoker)delegate { button.PerformClick(); });
                 }

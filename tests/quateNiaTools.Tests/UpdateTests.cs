@@ -121,18 +121,21 @@ public class UpdateTests : IDisposable
         Ui.Image(photo, Color.Blue, ImageFormat.Jpeg);
         Ui.Control<ComboBox>(form, "fieldsList").SelectedItem = "Department";
         bool shown = false;
+        bool blank = false;
         Form results = null;
         Ui.Run(() => Ui.Control<Button>(form, "EmptyFieldSearch").PerformClick(), () => results != null && !results.Visible, "Yes", dialog =>
         {
             results = dialog;
             PictureBox box = Ui.Control<PictureBox>(dialog, "photo");
             shown = box.Image != box.InitialImage && box.Image.Width == 4;
-            // Row 0 (serial 2) is selected: the Delete key, answered Yes, marks it.
+            // Row 0 (serial 2) is selected: the Delete key, answered Yes, marks it and blanks its photo.
             PressDelete(dialog);
+            blank = box.Image == box.InitialImage;
             Ui.Control<Button>(dialog, "CloseBtn").PerformClick();
         });
 
         Assert.True(shown);
+        Assert.True(blank);
         Assert.False(File.Exists(photo));
         Assert.Equal(new[] { "1", "3", "4" }, Ui.Sql("quateNia", "SELECT PSYS_SERIAL FROM Staff").Rows.Cast<DataRow>().Select(r => r[0].ToString()));
         Assert.Equal(3, RecordsRows());
@@ -152,14 +155,22 @@ public class UpdateTests : IDisposable
     public void ResultsCancelDeletesNothing()
     {
         Ui.Control<ComboBox>(form, "fieldsList").SelectedItem = "Department";
+        bool kept = false;
         Form results = null;
         Ui.Run(() => Ui.Control<Button>(form, "EmptyFieldSearch").PerformClick(), () => results != null && !results.Visible, "Yes", dialog =>
         {
             results = dialog;
+            // Answered No, the Delete key leaves the row in the grid and marks nothing.
+            Ui.Answer = "No";
+            PressDelete(dialog);
+            kept = Ui.Control<DataGridView>(dialog, "dataGridView").Rows.Count == 2 && Ui.Get<List<int>>(dialog, "deletedData").Count == 0;
+            Application.DoEvents();
+            Ui.Answer = "Yes";
             PressDelete(dialog);
             Ui.Control<Button>(dialog, "CancelBtn").PerformClick();
         });
 
+        Assert.True(kept);
         Assert.Equal(4, Ui.Sql("quateNia", "SELECT PSYS_SERIAL FROM Staff").Rows.Count);
         Assert.Equal(4, RecordsRows());
     }
