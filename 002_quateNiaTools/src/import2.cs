@@ -919,6 +919,17 @@ namespace quateNia.Tools
 			return ret;
 		}	
 
+		//Jet provider for the chosen InstantID file, with its password when one is given
+		private string InstantIDFileProvider()
+		{
+			if (threadProcessSettings.password != "")
+			{
+				return string.Format("Provider=Microsoft.Jet.OLEDB.4.0; Data Source={0}; Jet OLEDB:Database Password={1}", 
+					threadProcessSettings.instantIDFile, threadProcessSettings.password);
+			}
+			return string.Format("Provider=Microsoft.Jet.OLEDB.4.0; Data Source={0};", threadProcessSettings.instantIDFile);
+		}
+
 		//Build the access insert query
 		private string BuildAccessInsert(int serial, List<string> values, List<string> matchingFields)
 		{
@@ -2631,15 +2642,7 @@ namespace quateNia.Tools
 				destConn = new SqlConnection(provider);
 				destConn.Open();
 
-				if (threadProcessSettings.password != "")
-				{
-					provider = string.Format("Provider=Microsoft.Jet.OLEDB.4.0; Data Source={0}; Jet OLEDB:Database Password={1}", 
-						threadProcessSettings.instantIDFile, threadProcessSettings.password);
-				}
-				else
-				{					
-					provider = string.Format("Provider=Microsoft.Jet.OLEDB.4.0; Data Source={0};", threadProcessSettings.instantIDFile);
-				}
+				provider = InstantIDFileProvider();
 				srcConn = new OleDbConnection(provider);
 				srcConn.Open();
 				srcAdapter.SelectCommand.Connection = srcConn;
@@ -3098,15 +3101,7 @@ namespace quateNia.Tools
 				OleDbConnection srcConn = null;
 				OleDbDataAdapter srcAdapter  = new OleDbDataAdapter();
 				srcAdapter.SelectCommand = new OleDbCommand();
-				if (threadProcessSettings.password != "")
-				{
-					provider = string.Format("Provider=Microsoft.Jet.OLEDB.4.0; Data Source={0}; Jet OLEDB:Database Password={1}", 
-						threadProcessSettings.instantIDFile, threadProcessSettings.password);
-				}
-				else
-				{					
-					provider = string.Format("Provider=Microsoft.Jet.OLEDB.4.0; Data Source={0};", threadProcessSettings.instantIDFile);
-				}
+				provider = InstantIDFileProvider();
 				srcConn = new OleDbConnection(provider);
 				srcConn.Open();
 				srcAdapter.SelectCommand.Connection = srcConn;
