@@ -207,7 +207,7 @@ namespace quateNia.Tools
                         // For flat file and ODBC delivered data, it is no longer Microsoft Access and needs to be in the SYS_RECORDS table
                         connectionString = string.Format("Provider=Microsoft.Jet.OLEDB.4.0; Data Source={0};", designCardName);
                         // The card database connection opens before the ODBC one. If either open
-                        // fails, the loop never runs and nothing is deleted.
+                        // fails, the loop never runs, nothing is deleted and the reason is shown.
                         dataConnection = new OleDbConnection(connectionString);
                         dataConnection.Open();
 
@@ -215,6 +215,7 @@ namespace quateNia.Tools
                         odbcConnection = new OdbcConnection(connectionString);
                         odbcConnection.Open();
 
+                        string failures = "";
                         for (int i = 0 ; i < deletedData.Count ; i++)
                         {
                             int psys_serial = deletedData[i];
@@ -235,7 +236,7 @@ namespace quateNia.Tools
                             // For each serial the photo file goes first, then the ODBC row, then
                             // the card database row. A failure deleting the photo skips both row
                             // deletes for that serial through the outer catch, and the loop moves
-                            // on to the next one.
+                            // on to the next one. Each failure is listed after the loop.
                             string photoFullName = string.Format("{0}\\{1}{2}", photoDirectory, Utils.SerialNumberToPhotoFileName(psys_serial), "a.jpg");
                             try
                             {
@@ -259,8 +260,9 @@ namespace quateNia.Tools
                                     daDeleteRow.DeleteCommand.ExecuteNonQuery();
                                     daDeleteRow.Dispose();
                                 }
-                                catch (Exception)
+                                catch (Exception ex)
                                 {
+                                    failures += string.Format("Record {0}: {1}\n", psys_serial, ex.Message);
                                 }
 
                                 try
@@ -273,17 +275,24 @@ namespace quateNia.Tools
                                     daDeleteRow.DeleteCommand.ExecuteNonQuery();
                                     daDeleteRow.Dispose();
                                 }
-                                catch (Exception)
+                                catch (Exception ex)
                                 {
+                                    failures += string.Format("Record {0}: {1}\n", psys_serial, ex.Message);
                                 }
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
+                                failures += string.Format("Record {0}: {1}\n", psys_serial, ex.Message);
                             }
                         }
+                        if (failures.Length > 0)
+                        {
+                            MessageBox.Show("Failed to delete these records.\n\nReason:\n\n" + failures, "Results", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        MessageBox.Show("Failed to delete the records.\n\nReason:\n\n" + ex.Message, "Results", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     finally
                     {

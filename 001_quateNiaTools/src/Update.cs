@@ -614,10 +614,12 @@ namespace quateNia.Tools
         /// </summary>
         private void ReadQuateNiaFields( ref List<IDFields> fieldValues, string cardName, bool addEmptyEntry )
         {
-            // The combo boxes are cleared before the read, so on failure they end up empty.
+            // The combo boxes and fieldValues are cleared before the read, so on failure or with no
+            // FIELDCONFIG rows they end up empty.
             fieldsList.Items.Clear();
             duplicateFields.Items.Clear();
             cardKeyFieldList.Items.Clear();
+            fieldValues.Clear();
 
             OleDbConnection cn = null;
             try
@@ -641,9 +643,6 @@ namespace quateNia.Tools
 
                 if ( ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 )
                 {
-                    // fieldValues is cleared only when FIELDCONFIG returns rows; with no rows it
-                    // keeps its earlier entries.
-                    fieldValues.Clear();
                     IDFields fieldItem = null;
 
                     // The blank entry goes into fieldValues only, not into the combo boxes. With
@@ -813,7 +812,9 @@ namespace quateNia.Tools
                         ProgressUpdate( updateText );
                     }
                     WaitForUpdateEvent();
-                    ds.Tables[0].Select( "PSYS_SERIAL > -1", sortOrder );
+                    // The trimmed values are sorted again, as a leading space had put a value out of
+                    // the ORDER BY order.
+                    DataRow[] sortedRows = ds.Tables[0].Select( "PSYS_SERIAL > -1", sortOrder );
                     ds.AcceptChanges();
 
 
@@ -829,9 +830,9 @@ namespace quateNia.Tools
                     }
                     WaitForUpdateEvent();
                     string prevstr = "";
-                    count = ds.Tables[0].Rows.Count;
+                    count = sortedRows.Length;
                     // Duplicates are found only between neighbouring rows, so this scan depends on
-                    // the ORDER BY above having placed equal values next to each other.
+                    // the sort above having placed equal values next to each other.
                     for ( int i = 0; i < count; i++ )
                     {
                         updateText = string.Format( "Searching for duplicates {0} of {1}.", i.ToString(), count.ToString() );
@@ -845,9 +846,9 @@ namespace quateNia.Tools
                         }
                         WaitForUpdateEvent();
 
-                        string str = ds.Tables[0].Rows[i][searchField].ToString();
+                        string str = sortedRows[i][searchField].ToString();
                         string strlower = str.ToLower();
-                        // Rows stay in place after Delete until AcceptChanges, so index i and i +
+                        // The sorted array keeps each row in place after Delete, so index i and i +
                         // 1 keep pointing at the same rows for the whole loop. A row survives when
                         // its lower-cased value equals the previous row's or the next row's. For
                         // example, a, A, b, c, c keeps a, A, c, c and deletes b.
@@ -855,10 +856,10 @@ namespace quateNia.Tools
                         {
                             if ( i + 1 < count )
                             {
-                                string nextstr = ds.Tables[0].Rows[i + 1][searchField].ToString();
+                                string nextstr = sortedRows[i + 1][searchField].ToString();
                                 if ( strlower != nextstr.ToLower() )
                                 {
-                                    ds.Tables[0].Rows[i].Delete();
+                                    sortedRows[i].Delete();
                                 }
                                 else
                                 {
@@ -868,7 +869,7 @@ namespace quateNia.Tools
                             }
                             else
                             {
-                                ds.Tables[0].Rows[i].Delete();
+                                sortedRows[i].Delete();
                             }
                         }
                         // Uses the value read before any Delete, because reading a field of a row
@@ -1292,6 +1293,7 @@ namespace quateNia.Tools
                 excelTableModel.Rows.Add( new Row( cells ) );
 
                 excelTable.BeginUpdate();
+                excelTable.BeginEditing -= new XPTable.Events.CellEditEventHandler( excelTable_BeginEditing );
                 excelTable.BeginEditing += new XPTable.Events.CellEditEventHandler( excelTable_BeginEditing );
                 excelTable.EndUpdate();
             }
@@ -1421,13 +1423,14 @@ namespace quateNia.Tools
             }
 
             Hashtable excelHash = new Hashtable();
-            // Writes the run header before any connection is opened, so even a run that fails to
-            // connect leaves a start line.
-            StartAuditFile();
             OleDbConnection excelCN = null;
             OdbcConnection sqlCN = null;
             try
             {
+                // Writes the run header before any connection is opened, so even a run that fails
+                // to connect leaves a start line. An audit file that cannot be written ends the
+                // run here.
+                StartAuditFile();
                 OleDbDataAdapter SQLOleDbAdapter = new OleDbDataAdapter();
                 SQLOleDbAdapter.SelectCommand = new OleDbCommand();
 
@@ -1558,7 +1561,14 @@ namespace quateNia.Tools
                 }
                 // Runs even after a failure, so every start line gets a closing line. The count is
                 // the number of matched records, not the number actually written.
-                FinishAuditFile( excelHash.Count );
+                try
+                {
+                    FinishAuditFile( excelHash.Count );
+                }
+                catch ( Exception ex )
+                {
+                    MessageBox.Show( "Failed to update the database.\n\nReason:\n\n" + ex.Message, "quateNia v2.6 Update", MessageBoxButtons.OK, MessageBoxIcon.Error );
+                }
             }
 
             if ( this.InvokeRequired )
@@ -1631,7 +1641,7 @@ namespace quateNia.Tools
                     string fieldUpdate = string.Format( "[{0}] = ?", excelThreadParams.cardColumnField );
                     // The serial comes from an int key, so inlining it yields plain digits. The
                     // new value itself goes through the ? parameter.
-                    string insertDestSql = string.Format( "UPDATE {0} SET {1} WHERE [PSYS_SERIAL] = {2} ", sqlTableName, fieldUpdate, serialnumber );
+                    string insertDestSql = string.Format( "UPDATE [{0}] SET {1} WHERE [PSYS_SERIAL] = {2} ", sqlTableName, fieldUpdate, serialnumber );
                     SQLOdbcAdapter.UpdateCommand.CommandText = insertDestSql;
                     SQLOdbcAdapter.UpdateCommand.Parameters.Clear();
                     SQLOdbcAdapter.UpdateCommand.Parameters.AddWithValue( "@val", val );

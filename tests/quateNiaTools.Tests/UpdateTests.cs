@@ -141,6 +141,28 @@ public class UpdateTests : IDisposable
         Assert.Equal(3, RecordsRows());
     }
 
+    [Fact]
+    public void ResultsSaysWhyNothingWasDeletedWhenADatabaseDoesNotOpen()
+    {
+        string photo = Ui.SerialFile(photos, 2, "a.jpg");
+        Ui.Image(photo, Color.Blue, ImageFormat.Jpeg);
+        string design = Path.Combine(Ui.Sample, "StaffCard.mdb");
+        Ui.Control<ComboBox>(form, "fieldsList").SelectedItem = "Department";
+        Form results = null;
+        Ui.Run(() => Ui.Control<Button>(form, "EmptyFieldSearch").PerformClick(), () => results != null && !results.Visible, "Yes", dialog =>
+        {
+            results = dialog;
+            PressDelete(dialog);
+            File.Move(design, design + ".away");
+            Ui.Control<Button>(dialog, "CloseBtn").PerformClick();
+        });
+        File.Move(design + ".away", design);
+
+        Assert.StartsWith("Failed to delete the records.", Ui.Messages.Last());
+        Assert.True(File.Exists(photo));
+        Assert.Equal(4, Ui.Sql("quateNia", "SELECT PSYS_SERIAL FROM Staff").Rows.Count);
+    }
+
     private static void PressDelete(Form results)
     {
         typeof(DataGridView).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Ui.Control<DataGridView>(results, "dataGridView"), new object[] { new KeyEventArgs(Keys.Delete) });
@@ -206,6 +228,21 @@ public class UpdateTests : IDisposable
         Assert.Equal(new[] { "Updated record 1: Set field 'Department' to 'Marketing'.", "Updated record 3: Set field 'Department' to 'Marketing'." }, lines.Skip(1).Take(2).OrderBy(l => l));
         Assert.Equal("Finished updating '2' records from 'quateNia'.", lines[3]);
         Assert.Empty(Ui.Messages);
+
+        // An audit file that cannot be written stops the run before any update, with its reason.
+        Ui.Sql("quateNia", "UPDATE Staff SET Department = 'Old'");
+        File.Delete(audit);
+        Directory.CreateDirectory(audit);
+        try
+        {
+            Ui.Run(() => Ui.Control<Button>(form, "excelUpdateBtn").PerformClick(), () => !Ui.Get<System.Threading.Thread>(form, "processThread").IsAlive && form.Enabled, "OK");
+        }
+        finally
+        {
+            Directory.Delete(audit);
+        }
+        Assert.StartsWith("Failed to update the database.", Ui.Messages[0]);
+        Assert.Equal("Old", Ui.Sql("quateNia", "SELECT Department FROM Staff WHERE PSYS_SERIAL = 1").Rows[0][0]);
     }
 
     [Fact]
