@@ -2312,7 +2312,7 @@ namespace quateNia.Tools
 						fromFile = string.Format("{0}.jpg", fromFile);
 					}
 					FileInfo fi = new FileInfo(fromFile);
-					fi.CopyTo(toFile);
+					fi.CopyTo(toFile, true);
 				}
 			}
 			catch (System.Exception e)
@@ -3467,8 +3467,9 @@ namespace quateNia.Tools
 					this.InstantIDSQLToSQL();
 				}
 			}
-			catch
+			catch (System.Exception e)
 			{
+				MessageBox.Show("An error has occurred during the import.\n\nReason:\n\n" + e.Message, "quateNia v4.0 Import", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			finally
 			{
@@ -3753,7 +3754,7 @@ namespace quateNia.Tools
                 this.CreateDirectory(destFile);
 
                 FileInfo fi = new FileInfo(srcFile);
-                fi.CopyTo(destFile);
+                fi.CopyTo(destFile, true);
                 fi = null;
                 ret = true;
             }
@@ -3830,8 +3831,6 @@ namespace quateNia.Tools
 					}
 				}
 				myAdapter.Dispose();
-				
-				this.InitialiseFieldMatchTable();
 			}
 			catch (System.Exception e)
 			{

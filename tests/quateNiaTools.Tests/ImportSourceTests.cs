@@ -142,11 +142,15 @@ public partial class ImportTests
     {
         ChooseCardSource();
         Ui.Control<TextBox>(form, "photoDirectory").Text = output;
+        // The photo already there is replaced.
+        string photo = Ui.SerialFile(output, 1, "a.jpg");
+        Directory.CreateDirectory(Path.GetDirectoryName(photo));
+        File.WriteAllText(photo, "old");
 
         Assert.Equal("Added 2 records to SQL database. Failed 0 record(s)", Import());
         Assert.Equal(new[] { "1|Dan|Green|Acme", "2|Eve|Black|Initech" }, Rows("SELECT PSYS_SERIAL, FirstName, LastName, Department FROM Staff WHERE PSYS_SERIAL < 3 ORDER BY PSYS_SERIAL"));
         Assert.Equal(4, Rows("SELECT * FROM Staff").Length);
-        Assert.True(File.Exists(Ui.SerialFile(output, 1, "a.jpg")));
+        Assert.Equal(File.ReadAllBytes(Ui.SerialFile(Path.Combine(Ui.Sample, "photos", "visitor"), 1, "a.jpg")), File.ReadAllBytes(photo));
     }
 
     [Fact]
@@ -163,6 +167,8 @@ public partial class ImportTests
     public void TestShowsTheFirstPhotoAndSignatureAndRemovesTheTemporaryFile()
     {
         ChooseInstantIDFile();
+        ChooseTable();
+        Match("First Name", "FirstName");
         foreach (string[] choice in new[] { new[] { "photoFieldBox", "testPhoto", "Blob_1" }, new[] { "signatureField", "signatureTest", "Blob_2" } })
         {
             Ui.Control<ComboBox>(form, choice[0]).SelectedItem = choice[2];
@@ -177,5 +183,7 @@ public partial class ImportTests
             Assert.Equal(2, width);
             Assert.False(File.Exists(Path.Combine(Ui.Sample, "deleteme.bmp")));
         }
+        // The field matches stay as chosen.
+        Assert.Equal("FirstName", Ui.Get<XPTable.Models.TableModel>(form, "tableModel").Rows[0].Cells[1].Text);
     }
 }

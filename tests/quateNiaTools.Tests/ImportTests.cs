@@ -187,16 +187,25 @@ public partial class ImportTests : IDisposable
     [Fact]
     public void CsvOverwriteUpdatesTheRecordOfAnExistingKeyAndInsertsTheRest()
     {
-        ChooseCsv("First,Last,Dept", "Hal,Smith,", "Jo,O'Neil,");
+        string first = Path.Combine(Ui.Sample, "in");
+        Ui.Image(Path.Combine(first, "hal.jpg"), Color.Red, ImageFormat.Jpeg);
+        // The updated record's photo already there is replaced.
+        string photo = Ui.SerialFile(output, 1, "a.jpg");
+        Directory.CreateDirectory(Path.GetDirectoryName(photo));
+        File.WriteAllText(photo, "old");
+        ChooseCsv("First,Last,Dept,Photo", "Hal,Smith,,hal", "Jo,O'Neil,,");
         ChooseTable();
         Match("First", "FirstName");
         Match("Last", "LastName");
         Ui.Control<ComboBox>(form, "csvKeyField").SelectedItem = "LastName";
         Ui.Control<ComboBox>(form, "csvKeyColumnValue").SelectedItem = "Last";
+        ChoosePhotos("Photo", first, null, "", null, "");
+        Ui.Control<TextBox>(form, "photoDirectory").Text = output;
 
         Assert.Equal("Added 2 records to database. Failed 0 record(s)", Import());
-        Assert.Equal(new[] { "1|Hal|Smith|Sales", "|Jo|O'Neil|" }, Rows("SELECT PSYS_SERIAL, FirstName, LastName, Department FROM Staff WHERE PSYS_SERIAL = 1 OR PSYS_SERIAL IS NULL"));
+        Assert.Equal(new[] { "1|Hal|Smith|Sales", "5|Jo|O'Neil|" }, Rows("SELECT PSYS_SERIAL, FirstName, LastName, Department FROM Staff WHERE PSYS_SERIAL = 1 OR PSYS_SERIAL > 4"));
         Assert.Equal(5, Rows("SELECT * FROM Staff").Length);
+        Assert.Equal(File.ReadAllBytes(Path.Combine(first, "hal.jpg")), File.ReadAllBytes(photo));
     }
 
     [Fact]
