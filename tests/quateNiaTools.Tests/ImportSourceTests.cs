@@ -144,8 +144,7 @@ public partial class ImportTests
         Ui.Control<TextBox>(form, "photoDirectory").Text = output;
         // The photo already there is replaced.
         string photo = Ui.SerialFile(output, 1, "a.jpg");
-        Directory.CreateDirectory(Path.GetDirectoryName(photo));
-        File.WriteAllText(photo, "old");
+        Ui.Image(photo, Color.Blue, ImageFormat.Jpeg);
 
         Assert.Equal("Added 2 records to SQL database. Failed 0 record(s)", Import());
         Assert.Equal(new[] { "1|Dan|Green|Acme", "2|Eve|Black|Initech" }, Rows("SELECT PSYS_SERIAL, FirstName, LastName, Department FROM Staff WHERE PSYS_SERIAL < 3 ORDER BY PSYS_SERIAL"));

@@ -191,8 +191,7 @@ public partial class ImportTests : IDisposable
         Ui.Image(Path.Combine(first, "hal.jpg"), Color.Red, ImageFormat.Jpeg);
         // The updated record's photo already there is replaced.
         string photo = Ui.SerialFile(output, 1, "a.jpg");
-        Directory.CreateDirectory(Path.GetDirectoryName(photo));
-        File.WriteAllText(photo, "old");
+        Ui.Image(photo, Color.Blue, ImageFormat.Jpeg);
         ChooseCsv("First,Last,Dept,Photo", "Hal,Smith,,hal", "Jo,O'Neil,,");
         ChooseTable();
         Match("First", "FirstName");
